@@ -1,0 +1,8 @@
+using Volo.Abp.Localization;
+
+namespace gardenor.abp.aspnetcore.mvc.ui.multibranch.localization;
+
+[LocalizationResourceName("UiMultiBranch")]
+public class UiMultiBranchResource
+{
+}
