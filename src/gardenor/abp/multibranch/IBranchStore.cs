@@ -1,0 +1,6 @@
+namespace gardenor.abp.multibranch;
+
+public interface IBranchStore
+{
+    Task<BranchConfiguration> FindAsync(Guid id);
+}

@@ -1,0 +1,8 @@
+namespace gardenor.abp.multibranch;
+
+public interface ICurrentBranch
+{
+    bool IsAvailable { get; }
+
+    Guid GetId();
+}
