@@ -38,7 +38,7 @@ namespace Volo.Abp.Modularity
 
     public static class AbpModuleExtensions
     {
-        public static void AddApplication<TModule>(this IServiceCollection services)
+        public static void AddApplication<TModule>(this IServiceCollection services) where TModule : AbpModule
         {
             var modules = WithDependencies(typeof(TModule)).Distinct().Select(type => (AbpModule)Activator.CreateInstance(type)).ToList();
             var context = new ServiceConfigurationContext(services);
