@@ -58,9 +58,9 @@ public class BranchSwitchModalModel : AbpPageModel
 
         BranchId = CurrentBranchId;
 
-        var branchConfigurations = await GardenorBranchUserAppService.GetCurrentUserAllowedBranchesAsync().ConfigureAwait(false);
+        var allowedBranches = await GardenorBranchUserAppService.GetCurrentUserAllowedBranchesAsync().ConfigureAwait(false);
 
-        BranchSelectList = branchConfigurations.Select(branch => 
+        BranchSelectList = allowedBranches.Select(branch => 
             new SelectListItem(branch.Value, branch.Key.ToString()) {Selected = branch.Key == CurrentBranchId})
             .ToList();
     }
